@@ -1,0 +1,6 @@
+namespace File_Marker
+{
+    public partial class App
+    {
+    }
+}
