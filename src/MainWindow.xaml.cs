@@ -727,9 +727,9 @@ namespace File_Marker
             FileFM fm = new FileFM();
             int pos = -1;
             ArrayList arr = new ArrayList();
-            foreach (FileFM f in files)
+            foreach (FileFM fl in files)
             {
-                arr.Add(f.A5FILEfullName);
+                arr.Add(fl.A5FILEfullName);
             }
             for (int i = 0; i <= arr.Count - 1; i++)
             {

@@ -1,25 +1,32 @@
 using System;
+using System.Windows.Media.Imaging;
 
 namespace File_Marker.Classes
 {
-  using File_Marker;
-    using System.Windows.Media.Imaging;
-
     class Methods
     {
         /// <summary>
-        /// With OnLoad the whole file is read during EndInit, so the image file is not held open
-        /// afterwards.
+        /// Loads an image Accepted file types: "JPG|GIF|PNG|JPEG
         /// </summary>
-        public BitmapImage GetImage(string ImagePath)
+        /// <param name="path">Images Path</param>
+        /// <returns>Return a BitmapImage to be loaded to an Image etc.</returns>
+        public BitmapImage GetImage(string path)
         {
-            BitmapImage Img = new BitmapImage();
-            Img.BeginInit();
-            Img.UriSource = new System.Uri(ImagePath, UriKind.Relative);
-            Img.CacheOption = BitmapCacheOption.OnLoad;
-            Img.EndInit();
-            return Img;
+            // Decodes at 150 by 150 pixels, so the image is always a thumbnail-sized bitmap;
+            // frozen so it can be shared across threads and brushes.
+            BitmapImage photoBitMap = new BitmapImage();
+            photoBitMap.BeginInit();
+            photoBitMap.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.None;
+            photoBitMap.UriSource = new Uri(path);
+            photoBitMap.DecodePixelHeight = 150;
+            photoBitMap.DecodePixelWidth = 150;
+            photoBitMap.EndInit();
+            // After Freeze the image cannot be changed; callers must treat it as read-only.
+            photoBitMap.Freeze();
+            return photoBitMap;
         }
+
+        
 
     }
 }
