@@ -995,11 +995,10 @@ namespace File_Marker
             txtInvisible.Foreground = new SolidColorBrush(Colors.Black);
 
 
-         // Unchecking does not reset A6Brush, so the saved colour stays DarkGreen until Deselect
-         // All runs.
+         // The row's record gets Black back, so the saved colour persists after a reload.
          if (lstbxFolders.SelectedItem.ToString() != "All")
          {
-            
+             (c.DataContext as FileFM).A6Brush = Brushes.Black.ToString();
              string f = lstbxFolders.SelectedItem.ToString() + "\\FM" + cfmSelected.A1DCname + ".xml";
              xmlmth.SerializeToXMLFILE(files, f);
          }   
