@@ -453,9 +453,8 @@ namespace File_Marker
                 {
                     ArrayList temp = new ArrayList();
                     temp = cfmSelected.A3DCFolders;
-                    // A path already in the collection is not added again, but it is still
-                    // rescanned and its data file is overwritten with fresh results, losing its
-                    // viewed marks and ratings.
+                    // A path already in the collection is not added, scanned or saved again, so
+                    // its viewed marks and ratings stay.
                     if (!temp.Contains(win9.SelectedImagePath))
                     {
                         temp.Add(win9.SelectedImagePath);
@@ -468,21 +467,21 @@ namespace File_Marker
                             cfm.A2DCimg = r;
                         }
                         xmlmth.SerializeToXMLCategories(categories);
+
+                        // Each folder keeps its marks in a file named "FM" + collection name + ".xml"
+                        // inside that folder, so one folder can belong to several collections without
+                        // clashing.
+                        string f = win9.SelectedImagePath + "\\FM" + cfmSelected.A1DCname + ".xml";
+                        GetFiles(win9.SelectedImagePath);
+                        PrintFiles();
+
+                        xmlmth.SerializeToXMLFILE(files, f);
+                        this.lstbxFolders.ItemsSource = null;
+                        this.lstbxFolders.ItemsSource = cfmSelected.A3DCFolders;
+                        // Selecting the last entry, which is the folder just added, raises
+                        // SelectionChanged; that handler finds the new data file and reloads it.
+                        lstbxFolders.SelectedIndex = lstbxFolders.Items.Count - 1;
                     }
-
-                    // Each folder keeps its marks in a file named "FM" + collection name + ".xml"
-                    // inside that folder, so one folder can belong to several collections without
-                    // clashing.
-                    string f = win9.SelectedImagePath + "\\FM" + cfmSelected.A1DCname + ".xml";
-                    GetFiles(win9.SelectedImagePath);
-                    PrintFiles();
-
-                    xmlmth.SerializeToXMLFILE(files, f);
-                    this.lstbxFolders.ItemsSource = null;
-                    this.lstbxFolders.ItemsSource = cfmSelected.A3DCFolders;
-                    // Selecting the last entry, which is the folder just added, raises
-                    // SelectionChanged; that handler finds the new data file and reloads it.
-                    lstbxFolders.SelectedIndex = lstbxFolders.Items.Count - 1;
 
                 }
             }
