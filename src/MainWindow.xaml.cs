@@ -373,10 +373,10 @@ namespace File_Marker
             btnAbout.IsEnabled = endi;
         }
         /// <summary>
-        /// Works like GetFiles but appends the results to files. infiles is passed by value, so the
-        /// assignment to it is not seen by the caller.
+        /// Works like GetFiles but appends the results to files; the scanned list also comes back
+        /// through infiles.
         /// </summary>
-        private void GetFilesAll(string source,List<FileFM>infiles)
+        private void GetFilesAll(string source,ref List<FileFM>infiles)
         {
             txtblStatus.Text = "Getting Files";
             EnableDisableControls(false);
@@ -539,7 +539,7 @@ namespace File_Marker
         /// </summary>
         private void btnSelectAll_Click(object sender, RoutedEventArgs e)
         {
-            if (lstbxFiles.Items.Count >0)
+            if (lstbxFiles.Items.Count >0 && lstbxFolders.SelectedItem.ToString() != "All")
             {
                 foreach (FileFM fm in files)
                 {
@@ -556,7 +556,7 @@ namespace File_Marker
         }
         private void btnDeselectAll_Click(object sender, RoutedEventArgs e)
         {
-            if (lstbxFiles.Items.Count > 0)
+            if (lstbxFiles.Items.Count > 0 && lstbxFolders.SelectedItem.ToString() != "All")
             {
                 foreach (FileFM fm in files)
                 {
@@ -571,7 +571,7 @@ namespace File_Marker
         } 
         private void btnRateZeroAll_Click(object sender, RoutedEventArgs e)
         {
-            if (lstbxFiles.Items.Count > 0)
+            if (lstbxFiles.Items.Count > 0 && lstbxFolders.SelectedItem.ToString() != "All")
             {
                 foreach (FileFM fm in files)
                 {
@@ -738,7 +738,9 @@ namespace File_Marker
                     pos = i;
                 }
             }
-                   
+            // In the combined "All" view no single file is renamed.
+            if (lstbxFolders.SelectedItem.ToString() != "All")
+            {
                     RenameFile win9 = new RenameFile();
                     win9.AMessage1Title = "File Rename";
                     win9.AMessage4Message = fm.A2FILEname;
@@ -781,7 +783,7 @@ namespace File_Marker
                     string f = lstbxFolders.SelectedItem.ToString() + "\\FM" + cfmSelected.A1DCname + ".xml";
                     xmlmth.SerializeToXMLFILE(files, f);
                     PrintFiles();
-                
+            }
         }
         private void btnAddCollection_Click(object sender, RoutedEventArgs e)
         {
@@ -928,14 +930,17 @@ namespace File_Marker
         }
         private void btnCopy_Click(object sender, RoutedEventArgs e)
         { 
-            Button b = sender as Button;
-            StackPanel sp = b.Parent as StackPanel;
-            TextBlock txtInvisible = sp.Children[8] as TextBlock; 
-            string orphysname = lstbxFolders.SelectedItem.ToString() + txtInvisible.Text;
-            Copier win0 = new Copier();
-            win0.inFile = orphysname;
-            win0.Owner = this;
-            win0.ShowDialog();
+            if (lstbxFolders.SelectedItem.ToString() != "All")
+            {
+                Button b = sender as Button;
+                StackPanel sp = b.Parent as StackPanel;
+                TextBlock txtInvisible = sp.Children[8] as TextBlock; 
+                string orphysname = lstbxFolders.SelectedItem.ToString() + txtInvisible.Text;
+                Copier win0 = new Copier();
+                win0.inFile = orphysname;
+                win0.Owner = this;
+                win0.ShowDialog();
+            }
  
         }
         private void rbViewed_Checked(object sender, RoutedEventArgs e)
@@ -1031,6 +1036,9 @@ namespace File_Marker
         }
         private void btnDelete_Click(object sender, RoutedEventArgs e)
         {
+            // In the combined "All" view no single file is acted on.
+            if (lstbxFolders.SelectedItem.ToString() != "All")
+            {
                 Button b = sender as Button;
                 StackPanel sp = b.Parent as StackPanel;
                 TextBlock txtInvisible = sp.Children[8] as TextBlock;
@@ -1071,7 +1079,7 @@ namespace File_Marker
 
 
                 }
-            
+            }
         }
         /// <summary>
         /// A left click opens the file with its associated program; a right click opens its
@@ -1135,12 +1143,11 @@ namespace File_Marker
                 txtblFiles.Text = "0";
                 lstbxFiles.ItemsSource = null;
 
-                // Reading SelectedItem throws when it is null after a reset to -1; the empty catch
-                // absorbs this.
-                if (lstbxFolders.SelectedItem.ToString() != "All" && lstbxFolders.SelectedIndex != -1)
+                // A selection reset to -1 shows nothing; "All" at index 0 is the combined view.
+                if (lstbxFolders.SelectedIndex != -1)
                {
                     // Index 0 merges all folders: saved data files are added to files; folders
-                    // without one are scanned from the selected entry's path.
+                    // without one are scanned and their data file written.
                     if (lstbxFolders.SelectedIndex == 0)
                    {
                         ArrayList folders = cfmSelected.A3DCFolders;
@@ -1153,7 +1160,7 @@ namespace File_Marker
                                 if (!System.IO.File.Exists(f))
                                 {
                                     List<FileFM> infiles = new List<FileFM>();
-                                    GetFilesAll(lstbxFolders.SelectedItem.ToString(), infiles);
+                                    GetFilesAll(s, ref infiles);
                                     PrintFiles();
                                     xmlmth.SerializeToXMLFILE(infiles, f);
                                 }
