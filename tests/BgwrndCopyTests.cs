@@ -51,6 +51,18 @@ namespace FileMarker.Tests
 
             Assert.Equal(bytes, File.ReadAllBytes(target));
             Assert.Equal(length, copy.reporter);
+            Assert.False(copy.failed);
+        }
+
+        [Fact]
+        public void ATargetThatCannotBeCreatedEndsAsFailed()
+        {
+            MakeSource(100);
+            var copy = new BgwrndCopy();
+            copy.Start(source, Path.Combine(target, "missing", "file"), 4);
+            WaitFor(copy);
+
+            Assert.True(copy.failed);
         }
 
         [Fact]

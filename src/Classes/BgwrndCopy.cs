@@ -15,6 +15,7 @@ namespace File_Marker.Classes
         public string TargetFolder = "";
         public string reportersrt = "";
         public bool completed;
+        public bool failed;
         public long divider;
         public int reporter;
         public long pbMaximum;
@@ -25,6 +26,7 @@ namespace File_Marker.Classes
             TargetFolder = target;
             divider = div;
             completed = false;
+            failed = false;
             // create a new instance of the background worker
             bw = new BackgroundWorker();
 
@@ -82,65 +84,74 @@ namespace File_Marker.Classes
             catch
             {
             }
-            // CreateNew throws if the target still exists after the delete attempt; DoWork
-            // swallows that, so the copy just stops.
-            fsTarget = new FileStream(TargetFolder, FileMode.CreateNew);
+            // CreateNew throws if the target still exists after the delete attempt; the streams
+            // opened so far are closed and DoWork marks the copy failed.
+            fsTarget = null;
+            try
+            {
+                fsTarget = new FileStream(TargetFolder, FileMode.CreateNew);
 
-            bwbinwriter = new BinaryWriter(fsTarget);
+                bwbinwriter = new BinaryWriter(fsTarget);
 
-            brbinreader = new BinaryReader(fsSource);
+                brbinreader = new BinaryReader(fsSource);
 
-            inbuffer = new byte[bufferlenght];
+                inbuffer = new byte[bufferlenght];
 
 
             
-            curpos = 0;
+                curpos = 0;
             
-            while (curpos < filesize)
-                {
-                    // On cancel the streams are closed and the partial target file is left in
-                    // place.
-                    if (bw.CancellationPending)
+                while (curpos < filesize)
                     {
-                        bwbinwriter.Close();
-                        fsTarget.Close();
-                        fsSource.Close();
-                        return;
+                        // On cancel the streams are closed and the partial target file is left in
+                        // place.
+                        if (bw.CancellationPending)
+                        {
+                            bwbinwriter.Close();
+                            fsTarget.Close();
+                            fsSource.Close();
+                            return;
                        
-                    }
+                        }
                         
-                    Application.DoEvents();
-                    // Full chunks are copied while one more still fits before the end; the last
-                    // pass copies only the remaining bytes, e.g. 3,500 bytes with 1,000-byte
-                    // chunks ends with a 500-byte read.
-                    if (curpos + bufferlenght < filesize)
-                    {
                         Application.DoEvents();
-                        inbuffer = brbinreader.ReadBytes(bufferlenght);
-                        bwbinwriter.Write(inbuffer, 0, bufferlenght);
-                        // reporter is never reset here, so a second Start on the same instance
-                        // keeps adding to the previous total.
-                        reporter += bufferlenght;
-                        reportersrt = curpos.ToString();
-                    }
-                    else
-                    {
-                        reporter += int.Parse((filesize - curpos).ToString());
-                        intreader = int.Parse((filesize - curpos).ToString());
-                        Temporader = intreader;
-                        inbuffer = brbinreader.ReadBytes(Temporader);
-                        bwbinwriter.Write(inbuffer, 0, Temporader);
-                        reportersrt = (curpos + intreader).ToString();
-                    }
+                        // Full chunks are copied while one more still fits before the end; the last
+                        // pass copies only the remaining bytes, e.g. 3,500 bytes with 1,000-byte
+                        // chunks ends with a 500-byte read.
+                        if (curpos + bufferlenght < filesize)
+                        {
+                            Application.DoEvents();
+                            inbuffer = brbinreader.ReadBytes(bufferlenght);
+                            bwbinwriter.Write(inbuffer, 0, bufferlenght);
+                            // reporter is never reset here, so a second Start on the same instance
+                            // keeps adding to the previous total.
+                            reporter += bufferlenght;
+                            reportersrt = curpos.ToString();
+                        }
+                        else
+                        {
+                            reporter += int.Parse((filesize - curpos).ToString());
+                            intreader = int.Parse((filesize - curpos).ToString());
+                            Temporader = intreader;
+                            inbuffer = brbinreader.ReadBytes(Temporader);
+                            bwbinwriter.Write(inbuffer, 0, Temporader);
+                            reportersrt = (curpos + intreader).ToString();
+                        }
                     
-                    // Advancing by a whole chunk even after the short final read still ends the
-                    // loop, since curpos then reaches or passes filesize.
-                    curpos = curpos + bufferlenght;
-                }
-                bwbinwriter.Close();
-                fsTarget.Close();
-                fsSource.Close();       
-            
+                        // Advancing by a whole chunk even after the short final read still ends the
+                        // loop, since curpos then reaches or passes filesize.
+                        curpos = curpos + bufferlenght;
+                    }
+                    bwbinwriter.Close();
+                    fsTarget.Close();
+                    fsSource.Close();       
+            }
+            catch
+            {
+                if (fsTarget != null) fsTarget.Close();
+                fsSource.Close();
+                throw;
+            }
         }
         private void bw_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -154,13 +165,14 @@ namespace File_Marker.Classes
             }
             catch
             {
+                failed = true;
             }
         }
 
         public void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Set on any finish, including cancel or an exception, so completed alone does not
-            // mean the copy succeeded.
+            // mean the copy succeeded; failed tells a copy that stopped on an error.
             completed = true;
         }
 

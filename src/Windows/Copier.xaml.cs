@@ -70,6 +70,7 @@ namespace File_Marker.Windows
                 this.txtblStatus.Text = "0";
                 this.txtblSizePerSec.Text = "0";
                 this.txtbltimer.Text = "00:00:00.000";
+                extime = 1;
                 StopCopy = false;
                 btnStopCopy.IsEnabled = true;
 
@@ -163,7 +164,7 @@ namespace File_Marker.Windows
                     if (bwcopy.completed)
                         break;
                 }
-                if(bwcopy.completed)
+                if(bwcopy.completed && !bwcopy.failed)
                 {
                     // Forces the bar and status to the full size after completion, since the last
                     // progress report may lag the final chunk.
@@ -186,6 +187,18 @@ namespace File_Marker.Windows
                 // The timer thread is aborted before speed is computed, so extime holds the last
                 // whole-second count it wrote.
                 timer.Abort();
+                if (bwcopy.failed)
+                {
+                    Message mes = new Message
+                    {
+                        Owner = this,
+                        AMessage4Message = "The copy failed",
+                        AMessage1Title = "Attention",
+                        AMessage3VisibleCancel = Visibility.Collapsed
+                    };
+                    mes.ShowDialog();
+                    return;
+                }
                 // Average speed = bytes copied / elapsed seconds; 104857600 bytes over 20 s gives
                 // 5242880, shown as 5 MB.
                 long rstm = Int64.Parse(ssizebytes) / extime;
