@@ -752,28 +752,35 @@ namespace File_Marker
               
                         // Keeps the extension, including the dot, and adds it to the new base
                         // name. Example: "clip.avi" keeps ".avi", so the input "new" becomes
-                        // "new.avi".
+                        // "new.avi"; a name without a dot has no extension to keep.
                         int filenameLength = fm.A2FILEname.LastIndexOf('.');
                         filenameLength++;
                         string checkname = fm.A2FILEname;
                         int length = checkname.Length - filenameLength;
-                        checkname = checkname.Remove(0, checkname.Length - length - 1);
+                        checkname = filenameLength == 0 ? "" : checkname.Remove(0, checkname.Length - length - 1);
 
 
                     string re = win9.renamed + checkname;
-                    // Replace removes every occurrence of the old name, so a folder part of the
-                    // path that contains the same text is changed as well.
-                    fm.A5FILEfullName = fm.A5FILEfullName.Replace(fm.A2FILEname, "");
-                        fm.A2FILEname = re;
-                        fm.A5FILEfullName = fm.A5FILEfullName + re;
+                    // Only the trailing file name is cut from the relative path, so its folder
+                    // part stays as it is.
+                    string newfullname = fm.A5FILEfullName.Remove(fm.A5FILEfullName.Length - fm.A2FILEname.Length) + re;
                     try
                     {
-                        // A failed move is ignored, while the new name is still saved to the data
-                        // file.
-                        System.IO.File.Move(orphysname, lstbxFolders.SelectedItem.ToString() + fm.A5FILEfullName);
+                        // The new name is kept and saved only once the file is moved on disk.
+                        System.IO.File.Move(orphysname, lstbxFolders.SelectedItem.ToString() + newfullname);
                     }
-                    catch
-                    {}
+                    catch (Exception ex)
+                    {
+                        Message win5 = new Message();
+                        win5.AMessage1Title = "Attention";
+                        win5.AMessage3VisibleCancel = Visibility.Collapsed;
+                        win5.Owner = this;
+                        win5.AMessage4Message = ex.Message;
+                        win5.ShowDialog();
+                        return;
+                    }
+                        fm.A2FILEname = re;
+                        fm.A5FILEfullName = newfullname;
                     }
          
                 lstbxFiles.ItemsSource = null;
@@ -1051,11 +1058,21 @@ namespace File_Marker
                 win5.ShowDialog();
                 if (win5.DialogResult == true)
                 {
+                    // A file that cannot be deleted stays in the list and in the data file.
                     try
                     {
                         System.IO.File.Delete(orphysname);
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        Message win6 = new Message();
+                        win6.AMessage1Title = "Attention";
+                        win6.AMessage3VisibleCancel = Visibility.Collapsed;
+                        win6.Owner = this;
+                        win6.AMessage4Message = ex.Message;
+                        win6.ShowDialog();
+                        return;
+                    }
 
                     ArrayList arr = new ArrayList();
                     foreach (FileFM fl in files)
