@@ -103,14 +103,15 @@ namespace File_Marker
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // Position and size are rounded to whole pixels before saving, e.g. a Top of 120.6 is
-            // stored as 121.
-            double r = Math.Round(Top, 0);
+            // stored as 121. A minimized window sits off-screen, so its last normal place is saved.
+            Rect rb = WindowState == WindowState.Minimized ? RestoreBounds : new Rect(Left, Top, Width, Height);
+            double r = Math.Round(rb.Top, 0);
             appdata.mTop = r;            
-            r = Math.Round(Left, 0);
+            r = Math.Round(rb.Left, 0);
             appdata.mLeft =r;           
-            r = Math.Round(Height, 0);
+            r = Math.Round(rb.Height, 0);
             appdata.mHeigth = r;           
-            r = Math.Round(Width, 0);
+            r = Math.Round(rb.Width, 0);
 
             appdata.mWidth = r;
             xmlmth.SerializeToXMLSingle(appdata);
