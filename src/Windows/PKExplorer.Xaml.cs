@@ -86,29 +86,44 @@ namespace File_Marker.Windows
 
             // Tries "New Folder0" through "New Folder100" and creates the first that does not
             // exist; if all 101 exist, nothing is created.
-            for (int i = 0; i <= 100; i++)
+            // A path that is invalid or cannot be written to is reported, and nothing is created.
+            try
             {
-                string newFolder = System.IO.Path.Combine(activedir, "New Folder" + i.ToString());
-                if (!System.IO.Directory.Exists(newFolder))
+                for (int i = 0; i <= 100; i++)
                 {
-                    System.IO.Directory.CreateDirectory(newFolder);
-
-                    TreeViewItem item1 = (TreeViewItem)tvExplorer.SelectedItem;
-                    TreeViewItem item = new TreeViewItem();
-
-                    item.Header = "New Folder" + i.ToString();
-                    item.Tag = newFolder;
-                    item.FontWeight = FontWeights.Normal;
-                    item.Items.Add(dNode);
-                    item.Expanded += new RoutedEventHandler(folder_Expanded);
-                    // The folder is made on disk even with no tree selection; it is then just not
-                    // shown in the tree.
-                    if (item1 != null)
+                    string newFolder = System.IO.Path.Combine(activedir, "New Folder" + i.ToString());
+                    if (!System.IO.Directory.Exists(newFolder))
                     {
-                        item1.Items.Add(item);
+                        System.IO.Directory.CreateDirectory(newFolder);
+
+                        TreeViewItem item1 = (TreeViewItem)tvExplorer.SelectedItem;
+                        TreeViewItem item = new TreeViewItem();
+
+                        item.Header = "New Folder" + i.ToString();
+                        item.Tag = newFolder;
+                        item.FontWeight = FontWeights.Normal;
+                        item.Items.Add(dNode);
+                        item.Expanded += new RoutedEventHandler(folder_Expanded);
+                        // The folder is made on disk even with no tree selection; it is then just not
+                        // shown in the tree.
+                        if (item1 != null)
+                        {
+                            item1.Items.Add(item);
+                        }
+                        break;
                     }
-                    break;
                 }
+            }
+            catch (Exception ex)
+            {
+                Message mes = new Message
+                {
+                    Owner = this,
+                    AMessage4Message = ex.Message,
+                    AMessage1Title = "Attention",
+                    AMessage3VisibleCancel = Visibility.Collapsed
+                };
+                mes.ShowDialog();
             }
         }
 
