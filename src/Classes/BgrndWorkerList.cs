@@ -20,6 +20,7 @@ namespace File_Marker.Classes
             src = source;
 
             sourcereplace = source;
+            completed = false;
 
             bw = new BackgroundWorker();
             bw.WorkerReportsProgress = true;

@@ -84,9 +84,16 @@ namespace File_Marker.Classes
         {
             var mySerializer = new XmlSerializer(typeof(List<FileFM>));
             TextReader reader = new StreamReader(infile);
-            var cats = (List<FileFM>)mySerializer.Deserialize(reader);
-            reader.Close();
-            return cats;
+            // Closed in finally, so a file that does not deserialize is not left locked.
+            try
+            {
+                var cats = (List<FileFM>)mySerializer.Deserialize(reader);
+                return cats;
+            }
+            finally
+            {
+                reader.Close();
+            }
         }
 
     }

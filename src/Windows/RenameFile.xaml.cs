@@ -79,7 +79,7 @@ namespace File_Marker.Windows
             string tst = stg;
             int howmany = tst.Length - point;
             tst = tst.Remove(0, tst.Length - howmany - 1);
-            string newText = stg.Replace(tst, "");
+            string newText = stg.Remove(stg.Length - tst.Length);
             this.textBox1.Text = newText;
         }
 
