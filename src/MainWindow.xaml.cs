@@ -772,12 +772,7 @@ namespace File_Marker
                     }
                     catch (Exception ex)
                     {
-                        Message win5 = new Message();
-                        win5.AMessage1Title = "Attention";
-                        win5.AMessage3VisibleCancel = Visibility.Collapsed;
-                        win5.Owner = this;
-                        win5.AMessage4Message = ex.Message;
-                        win5.ShowDialog();
+                        Message.Attention(this, ex.Message);
                         return;
                     }
                         fm.A2FILEname = re;
@@ -1066,12 +1061,7 @@ namespace File_Marker
                     }
                     catch (Exception ex)
                     {
-                        Message win6 = new Message();
-                        win6.AMessage1Title = "Attention";
-                        win6.AMessage3VisibleCancel = Visibility.Collapsed;
-                        win6.Owner = this;
-                        win6.AMessage4Message = ex.Message;
-                        win6.ShowDialog();
+                        Message.Attention(this, ex.Message);
                         return;
                     }
 

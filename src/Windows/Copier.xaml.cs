@@ -54,14 +54,7 @@ namespace File_Marker.Windows
 
             if(outFile == "")
             {
-                Message mes = new Message
-                {
-                    Owner = this,
-                    AMessage4Message = "Please select target",
-                    AMessage1Title = "Attention",
-                    AMessage3VisibleCancel = Visibility.Collapsed
-                };
-                mes.ShowDialog();
+                Message.Attention(this, "Please select target");
                 return;
             }
 
@@ -189,14 +182,7 @@ namespace File_Marker.Windows
                 timer.Abort();
                 if (bwcopy.failed)
                 {
-                    Message mes = new Message
-                    {
-                        Owner = this,
-                        AMessage4Message = "The copy failed",
-                        AMessage1Title = "Attention",
-                        AMessage3VisibleCancel = Visibility.Collapsed
-                    };
-                    mes.ShowDialog();
+                    Message.Attention(this, "The copy failed");
                     return;
                 }
                 // Average speed = bytes copied / elapsed seconds; 104857600 bytes over 20 s gives

@@ -35,6 +35,21 @@ namespace File_Marker.Windows
         public string AMessage6CancelToolTip { set { txtblCancelToolTip.Text = value; } }
 
         /// <summary>
+        /// Shows text under the "Attention" title with the OK button alone.
+        /// </summary>
+        public static void Attention(Window owner, string text)
+        {
+            Message mes = new Message
+            {
+                Owner = owner,
+                AMessage4Message = text,
+                AMessage1Title = "Attention",
+                AMessage3VisibleCancel = Visibility.Collapsed
+            };
+            mes.ShowDialog();
+        }
+
+        /// <summary>
         /// DialogResult true means OK, false means Cancel.
         /// </summary>
         private void btnOK_Click(object sender, RoutedEventArgs e)

@@ -116,14 +116,7 @@ namespace File_Marker.Windows
             }
             catch (Exception ex)
             {
-                Message mes = new Message
-                {
-                    Owner = this,
-                    AMessage4Message = ex.Message,
-                    AMessage1Title = "Attention",
-                    AMessage3VisibleCancel = Visibility.Collapsed
-                };
-                mes.ShowDialog();
+                Message.Attention(this, ex.Message);
             }
         }
 
