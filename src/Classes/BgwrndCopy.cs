@@ -11,8 +11,8 @@ namespace File_Marker.Classes
     class BgwrndCopy
     {
         public BackgroundWorker bw;
-        public string SourceFolder = "";
-        public string TargetFolder = "";
+        public string SourceFile = "";
+        public string TargetFile = "";
         public string reportersrt = "";
         public bool completed;
         public bool failed;
@@ -22,8 +22,8 @@ namespace File_Marker.Classes
 
         public void Start(string source, string target, long div)
         {
-            SourceFolder = source;
-            TargetFolder = target;
+            SourceFile = source;
+            TargetFile = target;
             divider = div;
             completed = false;
             failed = false;
@@ -54,20 +54,18 @@ namespace File_Marker.Classes
             BinaryWriter bwbinwriter;
             BinaryReader brbinreader;
             byte[] inbuffer;
-            int Temporader;
 
             int bufferlenght;
             long curpos;
             int intreader;
-            fsSource = new FileStream(SourceFolder, FileMode.Open);
+            fsSource = new FileStream(SourceFile, FileMode.Open);
 
-            FileInfo fiSource = new FileInfo(SourceFolder);
             long filesize = fsSource.Length;
             pbMaximum = filesize;
               
             // Chunk size is file length divided by div, e.g. 1,000,000 bytes with div 100 gives
             // 10,000-byte chunks; a file shorter than div gives 0, raised to 1.
-            bufferlenght = int.Parse((filesize / div).ToString());
+            bufferlenght = checked((int)(filesize / div));
             if (bufferlenght < 1)
             {
                 bufferlenght = 1;
@@ -78,7 +76,7 @@ namespace File_Marker.Classes
             {
 
                 //delete the target incase it already exists
-                File.Delete(TargetFolder);
+                File.Delete(TargetFile);
                    
             }
             catch
@@ -89,7 +87,7 @@ namespace File_Marker.Classes
             fsTarget = null;
             try
             {
-                fsTarget = new FileStream(TargetFolder, FileMode.CreateNew);
+                fsTarget = new FileStream(TargetFile, FileMode.CreateNew);
 
                 bwbinwriter = new BinaryWriter(fsTarget);
 
@@ -130,11 +128,10 @@ namespace File_Marker.Classes
                         }
                         else
                         {
-                            reporter += int.Parse((filesize - curpos).ToString());
-                            intreader = int.Parse((filesize - curpos).ToString());
-                            Temporader = intreader;
-                            inbuffer = brbinreader.ReadBytes(Temporader);
-                            bwbinwriter.Write(inbuffer, 0, Temporader);
+                            reporter += (int)(filesize - curpos);
+                            intreader = (int)(filesize - curpos);
+                            inbuffer = brbinreader.ReadBytes(intreader);
+                            bwbinwriter.Write(inbuffer, 0, intreader);
                             reportersrt = (curpos + intreader).ToString();
                         }
                     
