@@ -26,12 +26,12 @@ namespace File_Marker.Windows
             InitializeComponent();
 
             Classes.Methods method = new Classes.Methods();
-            BitmapImage bi = method.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\img.png");
-            this.border1.Background = new ImageBrush(bi);
+            BitmapImage img = method.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\img.png");
+            this.border1.Background = new ImageBrush(img);
 
-            BitmapImage bi3 = method.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\lvimg.png");
-            this.textBox1.Background = new ImageBrush(bi3);
-            this.textBox2.Background = new ImageBrush(bi3);
+            BitmapImage lvimg = method.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\lvimg.png");
+            this.textBox1.Background = new ImageBrush(lvimg);
+            this.textBox2.Background = new ImageBrush(lvimg);
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -121,9 +121,9 @@ namespace File_Marker.Windows
                     {
                         // reportersrt is parsed as text; a value that does not parse leaves the
                         // status text unchanged for this pass.
-                        long sbrtk = Int64.Parse(bwcopy.reportersrt);
+                        long copied = Int64.Parse(bwcopy.reportersrt);
                         string ssize = "";
-                        SSize(sbrtk, ref ssize);
+                        SSize(copied, ref ssize);
                         this.txtblStatus.Text = ssize;
                     }
                     catch { }
@@ -164,9 +164,8 @@ namespace File_Marker.Windows
                     pb.Value = bwcopy.pbMaximum;
                     try
                     {
-                        long sbrtk = Int64.Parse(bwcopy.pbMaximum.ToString());
                         string ssize = "";
-                        SSize(sbrtk, ref ssize);
+                        SSize(bwcopy.pbMaximum, ref ssize);
                         this.txtblStatus.Text = ssize;
                     }
                     catch { }
@@ -187,10 +186,10 @@ namespace File_Marker.Windows
                 }
                 // Average speed = bytes copied / elapsed seconds; 104857600 bytes over 20 s gives
                 // 5242880, shown as 5 MB.
-                long rstm = Int64.Parse(ssizebytes) / extime;
+                long speed = Int64.Parse(ssizebytes) / extime;
 
                 string ssize1 = "";
-                SSize(long.Parse(rstm.ToString()), ref ssize1);
+                SSize(speed, ref ssize1);
                 this.txtblSizePerSec.Text = ssize1;
             }
         }
@@ -316,9 +315,9 @@ namespace File_Marker.Windows
                     // Whole elapsed seconds; Milliseconds/1000 is always 0 in integer math. During
                     // the first second s is 0 and the division throws, which the catch swallows.
                     int s = tm.Hours * (60 * 60) + tm.Minutes * 60 + tm.Seconds + tm.Milliseconds / 1000;
-                    long rstm = Int64.Parse(ssizebytes) / s;
+                    long speed = Int64.Parse(ssizebytes) / s;
                     string ssize = "";
-                    SSize(Int64.Parse(rstm.ToString()), ref ssize);
+                    SSize(speed, ref ssize);
 
                     LabelChange(this.txtblSizePerSec, ssize);
                     // Stored so the final speed in button1_Click uses the last nonzero second
