@@ -456,9 +456,9 @@ namespace File_Marker
                     temp = cfmSelected.A3DCFolders;
                     // A path already in the collection is not added, scanned or saved again, so
                     // its viewed marks and ratings stay.
-                    if (!temp.Contains(win9.SelectedImagePath))
+                    if (!temp.Contains(win9.SelectedPath))
                     {
-                        temp.Add(win9.SelectedImagePath);
+                        temp.Add(win9.SelectedPath);
                         cfmSelected.A3DCFolders = temp;
                         categories[lstbxCategories.SelectedIndex] = cfmSelected;
                         foreach (CategoriesFM cfm in categories)
@@ -472,8 +472,8 @@ namespace File_Marker
                         // Each folder keeps its marks in a file named "FM" + collection name + ".xml"
                         // inside that folder, so one folder can belong to several collections without
                         // clashing.
-                        string f = win9.SelectedImagePath + "\\FM" + cfmSelected.A1DCname + ".xml";
-                        GetFiles(win9.SelectedImagePath);
+                        string f = win9.SelectedPath + "\\FM" + cfmSelected.A1DCname + ".xml";
+                        GetFiles(win9.SelectedPath);
                         PrintFiles();
 
                         xmlmth.SerializeToXMLFILE(files, f);

@@ -34,7 +34,7 @@ namespace File_Marker.Classes
         FileInfo[] rgFiles;
         DirectoryInfo[] rgfolders;
         public BackgroundWorker bw;
-        public void GetFolders2(string src)
+        public void GetFolders(string src)
         {
             try
             {
@@ -76,7 +76,7 @@ namespace File_Marker.Classes
 
                 foreach (DirectoryInfo di in rgfolders)
                 {
-                    GetFolders2(di.FullName);
+                    GetFolders(di.FullName);
                 }
 
             }
@@ -104,7 +104,7 @@ namespace File_Marker.Classes
 
                         ffiles = 0;
                         if (bw.CancellationPending) { return; }
-                            GetFolders2(src);
+                            GetFolders(src);
                                                                     
                     }
             }

@@ -230,7 +230,7 @@ namespace File_Marker.Windows
             dlg.ShowDialog();
             if (dlg.DialogResult == true)
             {
-                string seldir = dlg.SelectedImagePath;
+                string seldir = dlg.SelectedPath;
                 try
                 {
                     FileInfo fi = new FileInfo(this.textBox1.Text);

@@ -28,7 +28,7 @@ namespace File_Marker.Windows
         /// </summary>
         object dNode = null;
 
-        public string SelectedImagePath { get; set; }
+        public string SelectedPath { get; set; }
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             TreeViewItem item = new TreeViewItem();
@@ -72,7 +72,7 @@ namespace File_Marker.Windows
         {
             try
             {
-                SelectedImagePath = txtbxPath.Text;
+                SelectedPath = txtbxPath.Text;
             }
             catch
             {
@@ -163,14 +163,14 @@ namespace File_Marker.Windows
                 if (item.IsExpanded)
                 {
                     item.IsExpanded = false;
-                    SelectedImagePath = item.Tag.ToString();
-                    txtbxPath.Text = SelectedImagePath;
+                    SelectedPath = item.Tag.ToString();
+                    txtbxPath.Text = SelectedPath;
                 }
                 else
                 {
                     item.IsExpanded = true;
-                    SelectedImagePath = item.Tag.ToString();
-                    txtbxPath.Text = SelectedImagePath;
+                    SelectedPath = item.Tag.ToString();
+                    txtbxPath.Text = SelectedPath;
                     // Setting IsExpanded already raises Expanded; this direct call then finds no
                     // placeholder and does nothing.
                     folder_Expanded(item, e);
