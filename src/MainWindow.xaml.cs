@@ -69,11 +69,11 @@ namespace File_Marker
             if (!appdata.mStartUp )
             {
                 
-                StartUp win5 = new StartUp();
-                win5.Owner = this;
-                win5.ShowDialog();
+                StartUp startup = new StartUp();
+                startup.Owner = this;
+                startup.ShowDialog();
 
-                if (win5.DialogResult == true )
+                if (startup.DialogResult == true )
                 {
                     appdata.mStartUp = true;
                     xmlmth.SerializeToXMLSingle(appdata);
@@ -447,18 +447,18 @@ namespace File_Marker
             // folder list come from cfmSelected.
             if (lstbxCategories.SelectedIndex >= 0)
             {
-                PKExplorer win9 = new PKExplorer();
-                win9.Owner = this;
-                win9.ShowDialog();
-                if (win9.DialogResult == true)
+                PKExplorer explorer = new PKExplorer();
+                explorer.Owner = this;
+                explorer.ShowDialog();
+                if (explorer.DialogResult == true)
                 {
                     ArrayList temp = new ArrayList();
                     temp = cfmSelected.A3DCFolders;
                     // A path already in the collection is not added, scanned or saved again, so
                     // its viewed marks and ratings stay.
-                    if (!temp.Contains(win9.SelectedPath))
+                    if (!temp.Contains(explorer.SelectedPath))
                     {
-                        temp.Add(win9.SelectedPath);
+                        temp.Add(explorer.SelectedPath);
                         cfmSelected.A3DCFolders = temp;
                         categories[lstbxCategories.SelectedIndex] = cfmSelected;
                         foreach (CategoriesFM cfm in categories)
@@ -472,8 +472,8 @@ namespace File_Marker
                         // Each folder keeps its marks in a file named "FM" + collection name + ".xml"
                         // inside that folder, so one folder can belong to several collections without
                         // clashing.
-                        string f = win9.SelectedPath + "\\FM" + cfmSelected.A1DCname + ".xml";
-                        GetFiles(win9.SelectedPath);
+                        string f = explorer.SelectedPath + "\\FM" + cfmSelected.A1DCname + ".xml";
+                        GetFiles(explorer.SelectedPath);
                         PrintFiles();
 
                         xmlmth.SerializeToXMLFILE(files, f);
@@ -496,13 +496,13 @@ namespace File_Marker
                     // The "All" entry is a built-in placeholder and cannot be deleted.
                     if (lstbxFolders.SelectedItem.ToString() != "All")
                     {
-                        Message win5 = new Message();
-                        win5.AMessage1Title = "Attention";
-                        win5.AMessage3VisibleCancel = Visibility.Visible;
-                        win5.Owner = this;
-                        win5.AMessage4Message = "You are about to delete a Folder. Folders stats will be romoved(Rating/Viewed etc.). Procceed?";
-                        win5.ShowDialog();
-                        if (win5.DialogResult == true)
+                        Message mes = new Message();
+                        mes.AMessage1Title = "Attention";
+                        mes.AMessage3VisibleCancel = Visibility.Visible;
+                        mes.Owner = this;
+                        mes.AMessage4Message = "You are about to delete a Folder. Folders stats will be romoved(Rating/Viewed etc.). Procceed?";
+                        mes.ShowDialog();
+                        if (mes.DialogResult == true)
                         {
                             ArrayList temp = new ArrayList();
                             temp = cfmSelected.A3DCFolders;
@@ -742,13 +742,13 @@ namespace File_Marker
             // In the combined "All" view no single file is renamed.
             if (lstbxFolders.SelectedItem.ToString() != "All")
             {
-                    RenameFile win9 = new RenameFile();
-                    win9.AMessage1Title = "File Rename";
-                    win9.AMessage4Message = fm.A2FILEname;
+                    RenameFile rename = new RenameFile();
+                    rename.AMessage1Title = "File Rename";
+                    rename.AMessage4Message = fm.A2FILEname;
                   
-                    win9.Owner = this;
-                    win9.ShowDialog();
-                    if (win9.DialogResult == true)
+                    rename.Owner = this;
+                    rename.ShowDialog();
+                    if (rename.DialogResult == true)
                     {
               
                         // Keeps the extension, including the dot, and adds it to the new base
@@ -761,7 +761,7 @@ namespace File_Marker
                         checkname = filenameLength == 0 ? "" : checkname.Remove(0, checkname.Length - length - 1);
 
 
-                    string re = win9.renamed + checkname;
+                    string re = rename.renamed + checkname;
                     // Only the trailing file name is cut from the relative path, so its folder
                     // part stays as it is.
                     string newfullname = fm.A5FILEfullName.Remove(fm.A5FILEfullName.Length - fm.A2FILEname.Length) + re;
@@ -790,12 +790,12 @@ namespace File_Marker
         }
         private void btnAddCollection_Click(object sender, RoutedEventArgs e)
         {
-            AddCollection win3 = new AddCollection();
-            win3.Owner = this;
-            win3.ShowDialog();
-            if (win3.DialogResult == true)
+            AddCollection add = new AddCollection();
+            add.Owner = this;
+            add.ShowDialog();
+            if (add.DialogResult == true)
             {
-                categories.Add(win3.cfm);
+                categories.Add(add.cfm);
                 foreach (CategoriesFM cfm in categories)
                 {
                     string re = cfm.A2DCimg;
@@ -817,15 +817,15 @@ namespace File_Marker
             {
                 CategoriesFM selectedcf = lstbxCategories.SelectedItem as CategoriesFM;
                 int pos = lstbxCategories.SelectedIndex;
-                EditCollection win3 = new EditCollection();
-                win3.cfm = selectedcf;
-                win3.Owner = this;
-                win3.ShowDialog();
-                if (win3.DialogResult == true)
+                EditCollection edit = new EditCollection();
+                edit.cfm = selectedcf;
+                edit.Owner = this;
+                edit.ShowDialog();
+                if (edit.DialogResult == true)
                 {
                     // The edit dialog receives the same CategoriesFM instance that is in the list,
                     // so its changes may already apply before OK is pressed.
-                    categories[pos] = win3.cfm;
+                    categories[pos] = edit.cfm;
                     foreach (CategoriesFM cfm in categories)
                     {
                         string re = cfm.A2DCimg;
@@ -844,14 +844,14 @@ namespace File_Marker
         {
             if (lstbxCategories.SelectedIndex >= 0)
             {
-                Message win5 = new Message();
-                win5.AMessage1Title = "Attention";
+                Message mes = new Message();
+                mes.AMessage1Title = "Attention";
                
-                win5.AMessage3VisibleCancel = Visibility.Visible;
-                win5.Owner = this;
-                win5.AMessage4Message = "You are about to delete a Collection. All Collections folders will be romoved along with all their stats(Rating/Viewed etc.). Procceed?";
-                win5.ShowDialog();
-                if (win5.DialogResult == true)
+                mes.AMessage3VisibleCancel = Visibility.Visible;
+                mes.Owner = this;
+                mes.AMessage4Message = "You are about to delete a Collection. All Collections folders will be romoved along with all their stats(Rating/Viewed etc.). Procceed?";
+                mes.ShowDialog();
+                if (mes.DialogResult == true)
                 {
                     int pos = lstbxCategories.SelectedIndex;
                     CategoriesFM cfminternal = categories[pos];
@@ -926,10 +926,10 @@ namespace File_Marker
         } 
         private void btnAbout_Click(object sender, RoutedEventArgs e)
         {
-            About win9 = new About();
-            win9.AppVersion = System.Windows.Forms.Application.ProductVersion;
-            win9.Owner = this;
-            win9.ShowDialog();
+            About about = new About();
+            about.AppVersion = System.Windows.Forms.Application.ProductVersion;
+            about.Owner = this;
+            about.ShowDialog();
         }
         private void btnCopy_Click(object sender, RoutedEventArgs e)
         { 
@@ -939,10 +939,10 @@ namespace File_Marker
                 StackPanel sp = b.Parent as StackPanel;
                 TextBlock txtInvisible = sp.Children[8] as TextBlock; 
                 string orphysname = lstbxFolders.SelectedItem.ToString() + txtInvisible.Text;
-                Copier win0 = new Copier();
-                win0.inFile = orphysname;
-                win0.Owner = this;
-                win0.ShowDialog();
+                Copier copier = new Copier();
+                copier.inFile = orphysname;
+                copier.Owner = this;
+                copier.ShowDialog();
             }
  
         }
@@ -1046,13 +1046,13 @@ namespace File_Marker
                 StackPanel sp = b.Parent as StackPanel;
                 TextBlock txtInvisible = sp.Children[8] as TextBlock;
                 string orphysname = lstbxFolders.SelectedItem.ToString() + txtInvisible.Text;
-                Message win5 = new Message();
-                win5.AMessage1Title = "Attention";
-                win5.AMessage3VisibleCancel = Visibility.Visible;
-                win5.Owner = this;
-                win5.AMessage4Message = "You are about to delete a File. File WILL NOT be moved to the recycle bin. Procceed?";
-                win5.ShowDialog();
-                if (win5.DialogResult == true)
+                Message mes = new Message();
+                mes.AMessage1Title = "Attention";
+                mes.AMessage3VisibleCancel = Visibility.Visible;
+                mes.Owner = this;
+                mes.AMessage4Message = "You are about to delete a File. File WILL NOT be moved to the recycle bin. Procceed?";
+                mes.ShowDialog();
+                if (mes.DialogResult == true)
                 {
                     // A file that cannot be deleted stays in the list and in the data file.
                     try
