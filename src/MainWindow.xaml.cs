@@ -53,13 +53,13 @@ namespace File_Marker
             Width = appdata.mWidth;
             Height = appdata.mHeigth;
 
-            BitmapImage src = mth.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\img.png");
-            this.border1.Background = new ImageBrush(src);
+            BitmapImage img = mth.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\img.png");
+            this.border1.Background = new ImageBrush(img);
 
-            BitmapImage src4 = mth.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\lvimg.png");
-            this.lstbxCategories.Background = new ImageBrush(src4);
-            this.lstbxFolders.Background = new ImageBrush(src4);
-            this.lstbxFiles.Background = new ImageBrush(src4);
+            BitmapImage lvimg = mth.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\lvimg.png");
+            this.lstbxCategories.Background = new ImageBrush(lvimg);
+            this.lstbxFolders.Background = new ImageBrush(lvimg);
+            this.lstbxFiles.Background = new ImageBrush(lvimg);
         }
 
        private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -105,15 +105,10 @@ namespace File_Marker
             // Position and size are rounded to whole pixels before saving, e.g. a Top of 120.6 is
             // stored as 121. A minimized window sits off-screen, so its last normal place is saved.
             Rect rb = WindowState == WindowState.Minimized ? RestoreBounds : new Rect(Left, Top, Width, Height);
-            double r = Math.Round(rb.Top, 0);
-            appdata.mTop = r;            
-            r = Math.Round(rb.Left, 0);
-            appdata.mLeft =r;           
-            r = Math.Round(rb.Height, 0);
-            appdata.mHeigth = r;           
-            r = Math.Round(rb.Width, 0);
-
-            appdata.mWidth = r;
+            appdata.mTop = Math.Round(rb.Top, 0);
+            appdata.mLeft = Math.Round(rb.Left, 0);
+            appdata.mHeigth = Math.Round(rb.Height, 0);
+            appdata.mWidth = Math.Round(rb.Width, 0);
             xmlmth.SerializeToXMLSingle(appdata);
         }
         private void FolderFiles()
@@ -231,8 +226,7 @@ namespace File_Marker
             // would be stored and then doubled on the next load.
             foreach (CategoriesFM cfm in categories)
             {
-                string f = cfm.A2DCimg;
-                cfm.A2DCimg = System.Windows.Forms.Application.StartupPath + f;
+                cfm.A2DCimg = System.Windows.Forms.Application.StartupPath + cfm.A2DCimg;
                 
             }
             this.lstbxCategories.ItemsSource = categories;
@@ -452,8 +446,7 @@ namespace File_Marker
                 explorer.ShowDialog();
                 if (explorer.DialogResult == true)
                 {
-                    ArrayList temp = new ArrayList();
-                    temp = cfmSelected.A3DCFolders;
+                    ArrayList temp = cfmSelected.A3DCFolders;
                     // A path already in the collection is not added, scanned or saved again, so
                     // its viewed marks and ratings stay.
                     if (!temp.Contains(explorer.SelectedPath))
@@ -463,9 +456,7 @@ namespace File_Marker
                         categories[lstbxCategories.SelectedIndex] = cfmSelected;
                         foreach (CategoriesFM cfm in categories)
                         {
-                            string r = cfm.A2DCimg;
-                            r = r.Replace(System.Windows.Forms.Application.StartupPath, "");
-                            cfm.A2DCimg = r;
+                            cfm.A2DCimg = cfm.A2DCimg.Replace(System.Windows.Forms.Application.StartupPath, "");
                         }
                         xmlmth.SerializeToXMLCategories(categories);
 
@@ -504,16 +495,13 @@ namespace File_Marker
                         mes.ShowDialog();
                         if (mes.DialogResult == true)
                         {
-                            ArrayList temp = new ArrayList();
-                            temp = cfmSelected.A3DCFolders;
+                            ArrayList temp = cfmSelected.A3DCFolders;
                             temp.RemoveAt(lstbxFolders.SelectedIndex);
                             cfmSelected.A3DCFolders = temp;
                             categories[lstbxCategories.SelectedIndex] = cfmSelected;
                             foreach (CategoriesFM cfm in categories)
                             {
-                                string r = cfm.A2DCimg;
-                                r = r.Replace(System.Windows.Forms.Application.StartupPath, "");
-                                cfm.A2DCimg = r;
+                                cfm.A2DCimg = cfm.A2DCimg.Replace(System.Windows.Forms.Application.StartupPath, "");
                             }
 
                             xmlmth.SerializeToXMLCategories(categories);
@@ -660,16 +648,13 @@ namespace File_Marker
                         {
                             List<FileFM> infiles = new List<FileFM>();
                             GetFilesUp(s, ref infiles);
-                            List<FileFM> memfiles = new List<FileFM>();
-                            memfiles = xmlmth.DeserializeFromXMLFILE(f);
-                            xmlmth.DeserializeFromXMLFILE(f);
+                            List<FileFM> memfiles = xmlmth.DeserializeFromXMLFILE(f);
                             //remove deleted
                             ArrayList minmem = new ArrayList();
                             foreach (FileFM fm in memfiles)
                             {
                                 minmem.Add(fm.A5FILEfullName);
                             }
-                            ArrayList columnfolder = new ArrayList();
                             ArrayList maxmem = new ArrayList();
                             foreach (FileFM fm in infiles)
                             {
@@ -682,8 +667,8 @@ namespace File_Marker
                             int h = 0;
                             for (int i = 0; i <= minmem.Count - 1; i++)
                             {
-                                    string eratom = s + minmem[i].ToString();
-                                    if (!System.IO.File.Exists(eratom))
+                                    string fullpath = s + minmem[i].ToString();
+                                    if (!System.IO.File.Exists(fullpath))
                                     {
                                         memfiles.RemoveAt(i-h);
                                         h++;
@@ -733,7 +718,7 @@ namespace File_Marker
             }
             for (int i = 0; i <= arr.Count - 1; i++)
             {
-                if (txtInvisible.Text.ToString() == arr[i].ToString())
+                if (txtInvisible.Text == arr[i].ToString())
                 {
                     fm = files[i];
                     pos = i;
@@ -798,9 +783,7 @@ namespace File_Marker
                 categories.Add(add.cfm);
                 foreach (CategoriesFM cfm in categories)
                 {
-                    string re = cfm.A2DCimg;
-                    re = re.Replace(System.Windows.Forms.Application.StartupPath, "");
-                    cfm.A2DCimg = re;
+                    cfm.A2DCimg = cfm.A2DCimg.Replace(System.Windows.Forms.Application.StartupPath, "");
                 }
                 xmlmth.SerializeToXMLCategories(categories);
                 lstbxCategories.ItemsSource = null;
@@ -828,9 +811,7 @@ namespace File_Marker
                     categories[pos] = edit.cfm;
                     foreach (CategoriesFM cfm in categories)
                     {
-                        string re = cfm.A2DCimg;
-                        re = re.Replace(System.Windows.Forms.Application.StartupPath, "");
-                        cfm.A2DCimg = re;
+                        cfm.A2DCimg = cfm.A2DCimg.Replace(System.Windows.Forms.Application.StartupPath, "");
                     }
                     xmlmth.SerializeToXMLCategories(categories);
                     lstbxCategories.ItemsSource = null;
@@ -861,10 +842,10 @@ namespace File_Marker
                     // produces a relative path, and a file missing there does nothing.
                     for ( int i=0;i<=temp.Count-1;i++)
                     {
-                        string  exocut = temp[i].ToString();
+                        string  folder = temp[i].ToString();
                         try
                         {
-                            string exp = exocut + "\\FM" + cfminternal.A1DCname + ".xml";
+                            string exp = folder + "\\FM" + cfminternal.A1DCname + ".xml";
                             System.IO.File.Delete(exp);
                         }
                         catch { }
@@ -872,9 +853,7 @@ namespace File_Marker
                     categories.RemoveAt(pos);
                     foreach (CategoriesFM cfm in categories)
                     {
-                        string re = cfm.A2DCimg;
-                        re = re.Replace(System.Windows.Forms.Application.StartupPath, "");
-                        cfm.A2DCimg = re;
+                        cfm.A2DCimg = cfm.A2DCimg.Replace(System.Windows.Forms.Application.StartupPath, "");
                     }
                     xmlmth.SerializeToXMLCategories(categories);
                     lstbxCategories.ItemsSource = null;
@@ -902,7 +881,7 @@ namespace File_Marker
                             // between the name and the original index, which is parsed back after
                             // sorting. The sort is ordinal-culture string order on "name/index",
                             // so equal names are ordered by index as text, e.g. "10" before "2".
-                            fpos.Add(fm.A2FILEname.ToString() + "/" + i.ToString());
+                            fpos.Add(fm.A2FILEname + "/" + i.ToString());
                         }
 
                         fpos.Sort();
@@ -979,7 +958,7 @@ namespace File_Marker
                 int pos = -1;
                 for (int i = 0; i <= arr.Count - 1; i++)
                 {
-                    if (txtInvisible2.Text.ToString() == arr[i].ToString())
+                    if (txtInvisible2.Text == arr[i].ToString())
                     {
                         pos = i;
                     }
@@ -1074,7 +1053,7 @@ namespace File_Marker
                     // would then use an index that has shifted.
                     for (int i = 0; i <= arr.Count - 1; i++)
                     {
-                        if (txtInvisible.Text.ToString() == arr[i].ToString())
+                        if (txtInvisible.Text == arr[i].ToString())
                         {
                             files.RemoveAt(i);
                         }
@@ -1095,7 +1074,7 @@ namespace File_Marker
         /// </summary>
         private void TextBlock_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            if ( e.ChangedButton.ToString()=="Left")
+            if ( e.ChangedButton == MouseButton.Left)
             {
                 FileFM fm = lstbxFiles.SelectedItem as FileFM;
                 if (lstbxFolders.SelectedItem.ToString() != "All")
@@ -1109,7 +1088,7 @@ namespace File_Marker
 
                 }
             }
-            else if (e.ChangedButton.ToString() == "Right")
+            else if (e.ChangedButton == MouseButton.Right)
             {
                 FileFM fm = lstbxFiles.SelectedItem as FileFM;
                 if (lstbxFolders.SelectedItem.ToString() != "All")
@@ -1174,8 +1153,7 @@ namespace File_Marker
                                 }
                                 else
                                 {
-                                    List<FileFM> memfiles = new List<FileFM>();
-                                    memfiles = xmlmth.DeserializeFromXMLFILE(f);
+                                    List<FileFM> memfiles = xmlmth.DeserializeFromXMLFILE(f);
                                     files.AddRange(memfiles);
                                    PrintFiles();
                                 }
