@@ -16,8 +16,8 @@ namespace File_Marker.Windows
             InitializeComponent();
 
             Classes.Methods method = new Classes.Methods();
-            BitmapImage bi = method.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\img.png");
-            this.border1.Background = new ImageBrush(bi);
+            BitmapImage img = method.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\img.png");
+            this.border1.Background = new ImageBrush(img);
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)

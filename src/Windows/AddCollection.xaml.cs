@@ -42,8 +42,7 @@ namespace File_Marker.Windows
             comboBox2.SelectedIndex = 0;
 
             DirectoryInfo d = new DirectoryInfo(@System.Windows.Forms.Application.StartupPath + "\\Data\\CatImages");
-            FileInfo[] Files = null;
-            Files = d.GetFiles("*.png");
+            FileInfo[] Files = d.GetFiles("*.png");
             foreach (FileInfo file in Files)
             {
                 imgs.Add(file.Name);

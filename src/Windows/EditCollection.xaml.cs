@@ -57,8 +57,7 @@ namespace File_Marker.Windows
             comboBox2.SelectedIndex = 0;
 
             DirectoryInfo d1 = new DirectoryInfo(@System.Windows.Forms.Application.StartupPath + "\\Data\\CatImages");
-            FileInfo[] Files = null;
-            Files = d1.GetFiles("*.png");
+            FileInfo[] Files = d1.GetFiles("*.png");
             foreach (FileInfo file in Files)
             {
                 imgs.Add(file.Name);
@@ -67,7 +66,7 @@ namespace File_Marker.Windows
             // A2DCimg holds a full path. Strip it to the bare file name: StartupPath +
             // "\Data\CatImages\box.png" gives "box.png". A name not found in the folder gives
             // index -1, and no image is selected.
-            string stg = cfm.A2DCimg.ToString().Replace(System.Windows.Forms.Application.StartupPath, "");
+            string stg = cfm.A2DCimg.Replace(System.Windows.Forms.Application.StartupPath, "");
             stg = stg.Replace("\\Data\\CatImages\\", "");
             comboBox3.SelectedIndex = imgs.IndexOf(stg);
         

@@ -86,7 +86,7 @@ namespace File_Marker.Windows
 
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
-            if (textBox1.Text.ToString() != "")
+            if (textBox1.Text != "")
             {
                 this.renamed = textBox1.Text;
                 this.DialogResult = true;

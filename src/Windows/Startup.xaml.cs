@@ -14,11 +14,11 @@ namespace File_Marker.Windows
             InitializeComponent();
 
             Classes.Methods method = new Classes.Methods();
-            BitmapImage bi = method.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\img.png");
-            this.border1.Background = new ImageBrush(bi);
+            BitmapImage img = method.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\img.png");
+            this.border1.Background = new ImageBrush(img);
 
-            BitmapImage bi3 = method.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\lvimg.png");
-            this.richTextBox1.Background = new ImageBrush(bi3);
+            BitmapImage lvimg = method.GetImage(System.Windows.Forms.Application.StartupPath + "\\Data\\Images\\lvimg.png");
+            this.richTextBox1.Background = new ImageBrush(lvimg);
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)
