@@ -47,7 +47,7 @@ namespace File_Marker.Windows
             this.sliderSmall.Value = 10;
         }
 
-        private void button1_Click(object sender, RoutedEventArgs e)
+        private void btnCopy_Click(object sender, RoutedEventArgs e)
         {
             inFile = this.textBox1.Text;
             outFile = this.textBox2.Text;
@@ -67,9 +67,9 @@ namespace File_Marker.Windows
                 StopCopy = false;
                 btnStopCopy.IsEnabled = true;
 
-                this.button3.IsEnabled = false;
-                this.button1.IsEnabled = false;
-                this.button4.IsEnabled = false;
+                this.btnTarget.IsEnabled = false;
+                this.btnCopy.IsEnabled = false;
+                this.btnClose.IsEnabled = false;
 
                 timer = new Thread(TimeElapsed);
                 timer.Name = "Timer";
@@ -172,10 +172,10 @@ namespace File_Marker.Windows
                     ssizebytes = bwcopy.pbMaximum.ToString();
                 }
 
-                this.button3.IsEnabled = true;
-                this.button4.IsEnabled = true;
+                this.btnTarget.IsEnabled = true;
+                this.btnClose.IsEnabled = true;
                 btnStopCopy.IsEnabled = false;
-                this.button1.IsEnabled = true;
+                this.btnCopy.IsEnabled = true;
                 // The timer thread is aborted before speed is computed, so extime holds the last
                 // whole-second count it wrote.
                 timer.Abort();
@@ -198,7 +198,7 @@ namespace File_Marker.Windows
         {
         }
 
-        private void button3_Click(object sender, RoutedEventArgs e)
+        private void btnTarget_Click(object sender, RoutedEventArgs e)
         {
             TargetSelect();
         }
@@ -206,18 +206,18 @@ namespace File_Marker.Windows
         private void btnStopCopy_Click(object sender, RoutedEventArgs e)
         {
             btnStopCopy.IsEnabled = false;
-            button1.IsEnabled = true;
-            button3.IsEnabled = true;
-            button4.IsEnabled = true;
+            btnCopy.IsEnabled = true;
+            btnTarget.IsEnabled = true;
+            btnClose.IsEnabled = true;
             StopCopy = true;
         }
 
-        private void button4_Click(object sender, RoutedEventArgs e)
+        private void btnClose_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
         }
 
-        private void button5_Click(object sender, RoutedEventArgs e)
+        private void btnMinimise_Click(object sender, RoutedEventArgs e)
         {
             this.WindowState = WindowState.Minimized;
         }
@@ -320,7 +320,7 @@ namespace File_Marker.Windows
                     SSize(speed, ref ssize);
 
                     LabelChange(this.txtblSizePerSec, ssize);
-                    // Stored so the final speed in button1_Click uses the last nonzero second
+                    // Stored so the final speed in btnCopy_Click uses the last nonzero second
                     // count.
                     extime = s;
                 }
@@ -339,7 +339,7 @@ namespace File_Marker.Windows
             lbl.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background,
                 new System.Action(() => { lbl.Text = txt; }));
         }
-        private void slider1_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        private void sliderSmall_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             try
             {
