@@ -128,8 +128,8 @@ namespace File_Marker.Classes
                         }
                         else
                         {
-                            reporter += (int)(filesize - curpos);
                             intreader = (int)(filesize - curpos);
+                            reporter += intreader;
                             inbuffer = brbinreader.ReadBytes(intreader);
                             bwbinwriter.Write(inbuffer, 0, intreader);
                             reportersrt = (curpos + intreader).ToString();
